@@ -1,0 +1,107 @@
+using DragonBones;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Rendering;
+
+/// <summary>
+/// Physical shot that deals direct damage plus an extra armour hit at half damage.
+/// </summary>
+public class BAI_竹笋炮子弹ai : MonoBehaviour
+{
+    public Data_子弹主属性 Data_主属性;
+    public List<AudioClip> 音效_攻击 = new List<AudioClip>();
+    public bool 命中;
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        Data_主属性.Data_Arm.animation.Play("zd_stand");
+        FixedUpdate();
+
+        Data_主属性.Data_Arm.AddEventListener(EventObject.FRAME_EVENT, 响应_事件响应);
+    }
+
+    void FixedUpdate()
+    {
+        Data_主属性.Data_Arm.transform.localPosition = new Vector2(0, Data_主属性.判断_高度);
+        Data_主属性.Data_Arm.GetComponent<SortingGroup>().sortingOrder = (int)(transform.position.y * -100) + 100;
+
+        if (Data_主属性.生命值_当前值 > 0)
+        {
+            transform.Translate(Data_主属性.移动_方向 * Data_主属性.移动_移动速度 * Time.deltaTime * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度);
+        }
+
+        float distance = Mathf.Abs(transform.position.x - Data_主属性.碰撞_碰撞箱上位置); //碰撞箱参数判断
+        Data_主属性.Data_Col.size = new Vector2(distance + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
+        Data_主属性.Data_Col.offset = new Vector2(-distance / 2, Data_主属性.Data_Col.offset.y);
+        Data_主属性.碰撞_碰撞箱上位置 = transform.position.x;
+
+        if (Data_主属性.生命值_当前值 <= 0 && 命中 == false)
+        {
+            命中 = true;
+            Data_主属性.Data_Arm.animation.Play("zd_death", -1);
+            // Death animation plays at 1.5 times speed, so the DEATH event and removal come sooner
+            // than for the other shots.
+            Data_主属性.Data_Arm.animation.timeScale = 1.5f;
+            Data_主属性.Data_Arm.transform.Rotate(new Vector3(0, 0, 1) * Random.Range(0f, 360f));
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (Data_主属性.生命值_当前值 > 0)
+        {
+            Data_单位主属性 data = collision.GetComponent<Data_单位主属性>();
+            if (data != null)
+            {
+                if (判断_目标判断(data))
+                {
+                    // Freezing is cleared before damage is dealt.
+                    if (data.状态_冰冻 > 0)
+                    {
+                        data.状态_冰冻 = 0;
+                    }
+
+                    Data_主属性.生命值_当前值--;
+                    // Armour takes half damage first; the full direct hit follows as a separate
+                    // call, so armoured targets get both.
+                    输出.输出_防具伤害(gameObject, data.gameObject, Data_主属性.攻击_伤害值 * 0.5f, 伤害_攻击类型.爆炸, 伤害_属性类型.物理, 伤害_弹药类型.直线弹药);
+                    输出.输出_伤害(gameObject, data.gameObject, Data_主属性.攻击_伤害值, 伤害_攻击类型.爆炸, 伤害_属性类型.物理, 伤害_弹药类型.直线弹药);
+                    输出.输出_状态(data.gameObject, "受伤", 0.1f);
+
+                    // An empty 音效_攻击 list throws here, since Random.Range(0, 0) gives 0.
+                    输出.输出_音效(音效_攻击[UnityEngine.Random.Range(0, 音效_攻击.Count)]);
+                }
+            }
+        }
+    }
+
+    private bool 判断_目标判断(Data_单位主属性 data)
+    {
+        if (data.生命值_当前值 <= 0)
+            return false;
+
+        if (Data_主属性.判断_阵营 == data.判断_阵营)
+            return false;
+
+        if (!data.特性_无法被子弹检测)
+        {
+            if (data.判断_碰撞类型 != 单位_碰撞类型.正常
+             && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+            return false;
+
+            return true;
+        }
+
+        return false;
+    }
+
+    void 响应_事件响应(string type, EventObject obj)
+    {
+        if (obj.name == "DEATH")
+        {
+            Destroy(gameObject);
+        }
+    }
+}
