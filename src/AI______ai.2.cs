@@ -170,9 +170,9 @@ public class AI_燃爆向日葵ai : MonoBehaviour
     {
         if (data.生命值_当前值 > 0)
         {
-            // This check passes on equal camp. Width is measured on x only, minus the target's
-            // thickness, so lane distance does not limit the blast.
-            if (Data_主属性.判断_阵营 == data.判断_阵营)
+            // This check passes on the other camp. Width is measured on x only, minus the
+            // target's thickness, so lane distance does not limit the blast.
+            if (Data_主属性.判断_阵营 != data.判断_阵营)
             {
                 if (data.特性_无法被单位检测 == false)
                 {

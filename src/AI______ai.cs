@@ -76,10 +76,10 @@ public class AI_魔术师僵尸ai : MonoBehaviour
                 节点_右手.displayIndex = 1;
                 节点_右手.displayController = "death0";
                 Data_主属性.生命值_临界状态 = 1;
+                输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
                 // Drops are not spawned for units created in endless mode; the sound still plays.
                 if (!Data_主属性.无尽创建)
                 {
-                    输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
                     Data_掉落物主属性 data = Instantiate(掉落物_胳膊, transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
                     data.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
                     data.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + 0.6f * Data_主属性.属性修正_尺寸);

@@ -133,6 +133,24 @@ public class AI_闹鬼幽灵ai : MonoBehaviour
         }
     }
 
+    private void 行动_目标集判断()
+    {
+        // Row 0 is skipped for target search.
+        if (Data_主属性.判断_行 != 0)
+        {
+            System.Collections.Generic.List<Data_单位主属性> 目标集 = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
+            // The first unit in the row list that passes the check is taken.
+            for (int i = 0; i < 目标集.Count; i++)
+            {
+                if (目标集[i] != null && 判断_目标判断(目标集[i]))
+                {
+                    Data_主属性.判断_当前目标 = 目标集[i];
+                    return;
+                }
+            }
+        }
+    }
+
     //————————————————目标集中目标条件的判断集——————————————————
 
 

@@ -82,13 +82,13 @@ public class AI_焰皇花ai : MonoBehaviour
     void 行动_状态机()
     {
         // Splash check: measures distance from the unit's edge, using 判断_厚度, instead of its
-        // centre, and never hits fire-type units. Unlike the lane shooter it ignores camp, so
-        // units of the same camp take the burn too.
+        // centre, and never hits fire-type units.
         bool 判断_目标判断_范围伤害(Data_单位主属性 data)
         {
             if (data.生命值_当前值 > 0)
             {
-              
+                if (Data_主属性.判断_阵营 != data.判断_阵营)
+                {
                     if (data.种族_火属性 == false)
                     {
                         if (data.特性_无法被单位检测 == false)
@@ -107,7 +107,7 @@ public class AI_焰皇花ai : MonoBehaviour
                             }
                         }
                     }
-                
+                }
             }
             return false;
 
