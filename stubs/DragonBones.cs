@@ -13,17 +13,12 @@ namespace DragonBones
     public class EventObject
     {
         public const string FRAME_EVENT = "frameEvent";
-        public string type;
         public string name;
     }
 
     public enum AnimationFadeOutMode
     {
-        None,
-        SameLayer,
-        SameGroup,
         SameLayerAndGroup,
-        All,
     }
 
     /// <summary>A clip: its length in seconds, its play times (0 loops) and its frame events.</summary>
@@ -45,7 +40,6 @@ namespace DragonBones
 
     public class AnimationState
     {
-        public readonly string name;
         internal readonly AnimationData 数据;
         internal readonly int 次数;
         internal int 已播次数;
@@ -54,7 +48,6 @@ namespace DragonBones
 
         internal AnimationState(AnimationData 数据, int 次数)
         {
-            name = 数据.name;
             this.数据 = 数据;
             this.次数 = 次数;
         }
@@ -173,7 +166,7 @@ namespace DragonBones
             {
                 foreach (var 监听 in 列表.ToArray())
                 {
-                    监听(EventObject.FRAME_EVENT, new EventObject { type = EventObject.FRAME_EVENT, name = 事件名 });
+                    监听(EventObject.FRAME_EVENT, new EventObject { name = 事件名 });
                 }
             }
         }

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => 编号;
-        public override string ToString() => name;
 
         /// <summary>Copies a prefab (an inactive GameObject) with its children, as Unity does.</summary>
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
@@ -131,7 +130,6 @@ namespace UnityEngine
             Host.物体集.Add(this);
         }
 
-        public bool activeSelf => 自身激活;
         public bool activeInHierarchy => 自身激活 && !已销毁 && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
@@ -226,7 +224,7 @@ namespace UnityEngine
         internal readonly List<Transform> 子集 = new List<Transform>();
         public Vector3 localScale { get; set; } = Vector3.one;
         /// <summary>Kept for the record only: rotation moves nothing in this stand-in.</summary>
-        public Vector3 eulerAngles { get; set; }
+        Vector3 旋转;
 
         public Transform parent { get => 父; set => SetParent(value); }
 
@@ -265,16 +263,15 @@ namespace UnityEngine
             新父?.子集.Add(this);
             本地位置 = 原.本地位置;
             localScale = 原.localScale;
-            eulerAngles = 原.eulerAngles;
+            旋转 = 原.旋转;
         }
 
         public void Translate(Vector3 translation) => position += translation;
-        public void Rotate(Vector3 eulers) => eulerAngles += eulers;
+        public void Rotate(Vector3 eulers) => 旋转 += eulers;
     }
 
     public class Collider2D : Behaviour
     {
-        internal virtual bool 包含(Vector2 点) => false;
         internal virtual (Vector2 小, Vector2 大) 世界框 => default;
     }
 
@@ -294,12 +291,6 @@ namespace UnityEngine
                 return (中心 - 半, 中心 + 半);
             }
         }
-
-        internal override bool 包含(Vector2 点)
-        {
-            var 框 = 世界框;
-            return 点.x >= 框.小.x && 点.x <= 框.大.x && 点.y >= 框.小.y && 点.y <= 框.大.y;
-        }
     }
 
     public static class Physics2D
@@ -308,7 +299,8 @@ namespace UnityEngine
         {
             foreach (Collider2D 碰撞体 in Host.碰撞体集())
             {
-                if ((layerMask & (1 << 碰撞体.gameObject.layer)) != 0 && 碰撞体.包含(point))
+                var 框 = 碰撞体.世界框;
+                if ((layerMask & (1 << 碰撞体.gameObject.layer)) != 0 && point.x >= 框.小.x && point.x <= 框.大.x && point.y >= 框.小.y && point.y <= 框.大.y)
                 {
                     return 碰撞体;
                 }
@@ -347,7 +339,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         internal const float 屏宽 = 1920, 屏高 = 1080;
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main
@@ -414,8 +405,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) => this.header = header;
+        public HeaderAttribute(string header)
+        {
+        }
     }
 
     public static class Debug
