@@ -226,7 +226,7 @@ namespace UnityEngine
         /// <summary>Kept for the record only: rotation moves nothing in this stand-in.</summary>
         Vector3 旋转;
 
-        public Transform parent { get => 父; set => SetParent(value); }
+        public Transform parent => 父;
 
         internal Vector3 世界缩放 => 父 is null ? localScale : Vector3.Scale(父.世界缩放, localScale);
 
@@ -341,21 +341,7 @@ namespace UnityEngine
         internal const float 屏宽 = 1920, 屏高 = 1080;
         public float orthographicSize = 5;
 
-        public static Camera main
-        {
-            get
-            {
-                foreach (GameObject 物体 in Host.物体集)
-                {
-                    Camera 相机 = 物体.activeInHierarchy ? 物体.GetComponent<Camera>() : null;
-                    if (相机 != null && 相机.enabled)
-                    {
-                        return 相机;
-                    }
-                }
-                return null;
-            }
-        }
+        public static Camera main => Array.Find(FindObjectsOfType<Camera>(), 相机 => 相机.enabled);
 
         float 每像素 => 2 * orthographicSize / 屏高;
 
