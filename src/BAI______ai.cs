@@ -62,9 +62,9 @@ public class BAI_焰皇花子弹ai : MonoBehaviour
             transform.GetComponent<Collider2D>().enabled = false;
         }
 
-        // Stand animation plays at half speed; the death branch below overrides this only on the
-        // step it starts, and afterwards this line sets it back to 0.5 each step.
-        Data_主属性.Data_Arm.animation.timeScale = 0.5f;
+        // Stand animation plays at half speed; once dead, the death branch below sets full speed.
+        if (死亡 == false)
+            Data_主属性.Data_Arm.animation.timeScale = 0.5f;
 
         if (Data_主属性.生命值_当前值 <= 0 && 死亡 == false)
         {

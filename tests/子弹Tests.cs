@@ -21,7 +21,7 @@ public class 子弹Tests
 
         Host.Run(7.5f);
         Assert.Single(全部<Data_子弹主属性>());
-        Host.Run(1.5f);
+        Host.Run(0.8f);
         Assert.Empty(全部<Data_子弹主属性>());
     }
 
