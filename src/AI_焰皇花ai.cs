@@ -93,7 +93,7 @@ public class AI_焰皇花ai : MonoBehaviour
                     {
                         if (data.特性_无法被单位检测 == false)
                         {
-                            if (data.判断_碰撞类型 == 0 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地 || data.判断_碰撞类型 == 单位_碰撞类型.低空)
+                            if (data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地 || data.判断_碰撞类型 == 单位_碰撞类型.低空)
                             {
 
                                 // With thickness 0.3 at size 1, a unit 1.2 away still counts,

@@ -176,7 +176,7 @@ public class AI_燃爆向日葵ai : MonoBehaviour
             {
                 if (data.特性_无法被单位检测 == false)
                 {
-                    if (data.判断_碰撞类型 == 0 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空||data.判断_碰撞类型== 单位_碰撞类型.飞行|| data.判断_碰撞类型 == 单位_碰撞类型.伏地)
+                    if (data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空||data.判断_碰撞类型== 单位_碰撞类型.飞行|| data.判断_碰撞类型 == 单位_碰撞类型.伏地)
                     {
                         if (Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸)
                         {

@@ -1,6 +1,6 @@
 /// <summary>
 /// How a unit can be reached. 地面 and 正常 are the same value, 0, under two names: the unit AIs
-/// test a ground foe as 地面 (or 0), the shots as 正常.
+/// test a ground foe as 地面, the shots as 正常.
 /// </summary>
 public enum 单位_碰撞类型
 {
