@@ -67,8 +67,7 @@ public class AI_焰皇花ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int 动作 = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 动作, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + "0", -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
         if (Data_主属性.状态机_状态 == "stand" || Data_主属性.状态机_状态 == "cd" || Data_主属性.状态机_状态 == "redy")
         {
@@ -143,8 +142,6 @@ public class AI_焰皇花ai : MonoBehaviour
                     // stays open.
                     if (Data_主属性.属性修正_全局速度 * Data_主属性.属性修正_攻击速度 > 0)
                     {
-                        Vector3 mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                        mousepos.z = 0;
                         // The drop counts only if the release point lies on a collider in the
                         // "场景范围" layer; any other release cancels and returns to stand.
                         Collider2D col = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition), LayerMask.GetMask("场景范围"));

@@ -62,8 +62,7 @@ public class AI_燃爆向日葵ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int 动作 = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 动作, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + "0", -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
         if (Data_主属性.状态机_状态 == "stand" || Data_主属性.状态机_状态 == "stand_bz")
         {

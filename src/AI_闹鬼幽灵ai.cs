@@ -75,9 +75,8 @@ public class AI_闹鬼幽灵ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)//判断动作切换
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int temp_i = 0;
             // Clip names are the state name with a "0" suffix, so "yl_stand" plays "yl_stand0".
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + temp_i.ToString());
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + "0");
         }
         if (Data_主属性.状态机_状态 == "yl_stand") //站立转2季动画
         {

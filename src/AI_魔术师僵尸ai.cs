@@ -169,8 +169,7 @@ public class AI_魔术师僵尸ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)//判断动作切换
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int temp_i = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + temp_i.ToString());
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + "0");
         }
         if (Data_主属性.状态机_状态 == "stand") //站立转2季动画
         {
@@ -355,11 +354,7 @@ public class AI_魔术师僵尸ai : MonoBehaviour
         if (!失去帽子)
         {
             float 伤害值 = (float)(A[0]);
-            int 损益 = (int)(A[1]);
             int 损益类型 = (int)(A[2]);
-            int 伤害源 = (int)A[3];
-            bool 忽视护盾 = (bool)A[4];
-            GameObject A对象 = (GameObject)A[5];
             if (损益类型 == 4)
             {
                 失去帽子 = true;
