@@ -242,19 +242,19 @@ public class AI_火龙果炮ai : MonoBehaviour
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                     // The bullet spawns one unit ahead in the facing direction.
                     var o = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.判断_当前方向 * 1f, 0, 0), Quaternion.identity);
-                    var ai = o.GetComponent<Data_子弹主属性>();
-                    ai.判断_阵营 = Data_主属性.判断_阵营;
-                    ai.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
-                    ai.判断_行 = Data_主属性.判断_行;
-                    ai.生命值_上限值 = 1;
-                    ai.生命值_当前值 = 1;
+                    var data = o.GetComponent<Data_子弹主属性>();
+                    data.判断_阵营 = Data_主属性.判断_阵营;
+                    data.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
+                    data.判断_行 = Data_主属性.判断_行;
+                    data.生命值_上限值 = 1;
+                    data.生命值_当前值 = 1;
 
-                    ai.移动_方向 = new Vector2(Data_主属性.判断_当前方向, 0);
-                    ai.移动_移动速度 = 20f;
-                    ai.判断_高度 = 0.8f;
+                    data.移动_方向 = new Vector2(Data_主属性.判断_当前方向, 0);
+                    data.移动_移动速度 = 20f;
+                    data.判断_高度 = 0.8f;
                     // The bullet's collision start is its own spawn x.
-                    ai.碰撞_碰撞箱上位置 = ai.transform.position.x;
-                    ai.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+                    data.碰撞_碰撞箱上位置 = data.transform.position.x;
+                    data.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
                     break;
                 }
             case "ATTACK_END":

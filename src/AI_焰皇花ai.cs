@@ -156,18 +156,18 @@ public class AI_焰皇花ai : MonoBehaviour
                             Data_主属性.攻击_间隔 = 0;
                             输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                             var o = Instantiate(物体_子弹, 攻击位置, Quaternion.identity);
-                            var ai = o.GetComponent<Data_子弹主属性>();
+                            var data = o.GetComponent<Data_子弹主属性>();
                             子弹 = o;
-                            ai.判断_阵营 = Data_主属性.判断_阵营;
-                            ai.生命周期 = 10;
-                            ai.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
-                            ai.生命值_上限值 = 1;
-                            ai.生命值_当前值 = 1;
+                            data.判断_阵营 = Data_主属性.判断_阵营;
+                            data.生命周期 = 10;
+                            data.攻击_伤害值 = Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值;
+                            data.生命值_上限值 = 1;
+                            data.生命值_当前值 = 1;
 
-                            ai.移动_方向 = new Vector2(Data_主属性.判断_当前方向, 0);
-                            ai.移动_移动速度 = 0.75f;
-                            ai.碰撞_碰撞箱上位置 = ai.transform.position.x;
-                            ai.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+                            data.移动_方向 = new Vector2(Data_主属性.判断_当前方向, 0);
+                            data.移动_移动速度 = 0.75f;
+                            data.碰撞_碰撞箱上位置 = data.transform.position.x;
+                            data.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
                         }
                         else
                         {

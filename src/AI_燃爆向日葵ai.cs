@@ -210,11 +210,11 @@ public class AI_燃爆向日葵ai : MonoBehaviour
                     Data_主属性.攻击_间隔 =0;
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                     var o = Instantiate(物体_子弹, transform.position + new Vector3(0, 1.2f, 0), Quaternion.identity);
-                    var ai = o.GetComponent<Data_阳光>();
-                    ai.阳光值 = 50;
-                    ai.阵营 = Data_主属性.判断_阵营;
-                    ai.Y落点 = transform.position.y;
-                    ai.尺寸 = Data_主属性.属性修正_尺寸;
+                    var data = o.GetComponent<Data_阳光>();
+                    data.阳光值 = 50;
+                    data.阵营 = Data_主属性.判断_阵营;
+                    data.Y落点 = transform.position.y;
+                    data.尺寸 = Data_主属性.属性修正_尺寸;
                     o.transform.localScale = new Vector3(Data_主属性.属性修正_尺寸*1.5f, Data_主属性.属性修正_尺寸 * 1.5f, Data_主属性.属性修正_尺寸 * 1.5f);
                     // Each sun drop uses up one charge; with the default of 7, the seventh
                     // "ATTACK_END" sets health to 0.

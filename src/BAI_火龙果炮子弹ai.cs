@@ -89,33 +89,33 @@ public class BAI_火龙果炮子弹ai : MonoBehaviour
                         data.状态_冰冻 = 0;
                     }
 
-                    List<Data_单位主属性> gameObjects = new List<Data_单位主属性>();
+                    List<Data_单位主属性> 单位集 = new List<Data_单位主属性>();
                     // The row set is copied before the loop, so changes made during damage output
                     // do not disturb the iteration.
                     if(Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行)!=null)
                     {
-                        gameObjects.AddRange(Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行));
+                        单位集.AddRange(Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行));
                     }
                     // The splash includes the unit that was hit directly, since it is also in the
                     // row and in range, so it takes damage twice.
-                    for (int i = 0; i < gameObjects.Count; i++)
+                    for (int i = 0; i < 单位集.Count; i++)
                     {
-                        if (gameObjects[i] != null)
+                        if (单位集[i] != null)
                         {
-                            if (判断_目标判断_范围(gameObjects[i]))
+                            if (判断_目标判断_范围(单位集[i]))
                             {
                                 穿透 = false;
-                                if (gameObjects[i].防具_特性_仅前端保护)
+                                if (单位集[i].防具_特性_仅前端保护)
                                 {
                                     穿透 = true;
-                                    输出.输出_防具伤害(gameObject, gameObjects[i].gameObject, Data_主属性.攻击_伤害值 * 1, 伤害_攻击类型.元素, 伤害_属性类型.火焰, 伤害_弹药类型.范围伤害);
+                                    输出.输出_防具伤害(gameObject, 单位集[i].gameObject, Data_主属性.攻击_伤害值 * 1, 伤害_攻击类型.元素, 伤害_属性类型.火焰, 伤害_弹药类型.范围伤害);
                                 }
 
-                                输出.输出_伤害(gameObject, gameObjects[i].gameObject, Data_主属性.攻击_伤害值 * 1, 伤害_攻击类型.元素, 伤害_属性类型.火焰, 伤害_弹药类型.范围伤害, 穿透);
-                                输出.输出_状态(gameObjects[i].gameObject, "受伤", 0.1f);
-                                if (gameObjects[i].状态_冰冻 > 0)
+                                输出.输出_伤害(gameObject, 单位集[i].gameObject, Data_主属性.攻击_伤害值 * 1, 伤害_攻击类型.元素, 伤害_属性类型.火焰, 伤害_弹药类型.范围伤害, 穿透);
+                                输出.输出_状态(单位集[i].gameObject, "受伤", 0.1f);
+                                if (单位集[i].状态_冰冻 > 0)
                                 {
-                                    gameObjects[i].状态_冰冻 = 0;
+                                    单位集[i].状态_冰冻 = 0;
                                 }
                             }
                         }

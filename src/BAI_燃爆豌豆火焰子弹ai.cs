@@ -89,30 +89,30 @@ public class BAI_燃爆豌豆火焰子弹ai : MonoBehaviour
                             data.状态_冰冻 = 0;
                         }
 
-                        List<Data_单位主属性> gameObjects = new List<Data_单位主属性>();
+                        List<Data_单位主属性> 单位集 = new List<Data_单位主属性>();
                         if (Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行) != null)
                         {
-                            gameObjects.AddRange(Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行));
+                            单位集.AddRange(Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行));
                         }
-                        for (int i = 0; i < gameObjects.Count; i++)
+                        for (int i = 0; i < 单位集.Count; i++)
                         {
-                            if (gameObjects[i] != null)
+                            if (单位集[i] != null)
                             {
-                                if (判断_目标判断_范围(gameObjects[i]))
+                                if (判断_目标判断_范围(单位集[i]))
                                 {
                                     // The first blocking unit met in row-set order ends the whole
                                     // splash loop, not just that unit's share.
-                                    if ((gameObjects[i].防具_当前值 > 0 && gameObjects[i].防具_名称 != "" && gameObjects[i].防具_特性_穿透抵挡) || gameObjects[i].特性_穿透抵挡)
+                                    if ((单位集[i].防具_当前值 > 0 && 单位集[i].防具_名称 != "" && 单位集[i].防具_特性_穿透抵挡) || 单位集[i].特性_穿透抵挡)
                                     {
                                         break;
                                     }
 
-                                    输出.输出_伤害(gameObject, gameObjects[i].gameObject, 溅射伤害, 伤害_攻击类型.爆炸, 伤害_属性类型.火焰, 伤害_弹药类型.范围伤害);
+                                    输出.输出_伤害(gameObject, 单位集[i].gameObject, 溅射伤害, 伤害_攻击类型.爆炸, 伤害_属性类型.火焰, 伤害_弹药类型.范围伤害);
                                     溅射伤害 = 溅射伤害 * 0.75f;
-                                    输出.输出_状态(gameObjects[i].gameObject, "受伤", 0.1f);
-                                    if (gameObjects[i].状态_冰冻 > 0)
+                                    输出.输出_状态(单位集[i].gameObject, "受伤", 0.1f);
+                                    if (单位集[i].状态_冰冻 > 0)
                                     {
-                                        gameObjects[i].状态_冰冻 = 0;
+                                        单位集[i].状态_冰冻 = 0;
                                     }
                                 }
                             }
